@@ -51,7 +51,7 @@ namespace ReceiverManual
 
                 List<Tuple<string, string, string>> OrdemAlf = listaProd.OrderBy(p => p.Item2).ToList();
 
-                string pdfPath = "relatorio_conferencia.pdf";
+                string pdfPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "relatorio_conferencia.pdf");
                 Document doc = new Document();
                 PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(pdfPath, FileMode.Create));
 

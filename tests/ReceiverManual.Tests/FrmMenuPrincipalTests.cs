@@ -13,12 +13,14 @@ namespace ReceiverManual.Tests
     public class FrmMenuPrincipalTests : IDisposable
     {
         readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        readonly string pdf = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "relatorio_conferencia.pdf");
         readonly List<string> captions = new List<string>();
         readonly frmMenuPrincipal form;
 
         public FrmMenuPrincipalTests()
         {
             Directory.CreateDirectory(folder);
+            // The XML's folder is the working folder, as the file dialog may leave it.
             Environment.CurrentDirectory = folder;
             form = new frmMenuPrincipal();
             form.Show();
@@ -29,6 +31,7 @@ namespace ReceiverManual.Tests
             form.Close();
             Environment.CurrentDirectory = Path.GetTempPath();
             Directory.Delete(folder, true);
+            File.Delete(pdf);
         }
 
         // Runs the action; every dialog it opens is noted by its caption and handed to answer.
@@ -63,7 +66,7 @@ namespace ReceiverManual.Tests
                 + "<emit><xNome>Distribuidora Alfa Ltda</xNome></emit>" + dets + "</infNFe></NFe></nfeProc>");
             form.Controls["txbXMLPath"].Text = xml;
             Press("btnGerarPDF", DialogResult.No);
-            return Path.Combine(folder, "relatorio_conferencia.pdf");
+            return pdf;
         }
 
         static string[] Pages(string pdf)
@@ -80,19 +83,11 @@ namespace ReceiverManual.Tests
         {
             Assert.Equal("Nenhum PDF disponivel.", form.Controls["lblPDFpath"].Text);
 
-            string pdf = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "relatorio_conferencia.pdf");
             File.WriteAllText(pdf, "");
-            try
-            {
-                var again = new frmMenuPrincipal();
-                again.Show();
-                Assert.Equal(pdf, again.Controls["lblPDFpath"].Text);
-                again.Close();
-            }
-            finally
-            {
-                File.Delete(pdf);
-            }
+            var again = new frmMenuPrincipal();
+            again.Show();
+            Assert.Equal(pdf, again.Controls["lblPDFpath"].Text);
+            again.Close();
         }
 
         [Fact]
@@ -117,9 +112,9 @@ namespace ReceiverManual.Tests
         }
 
         [Fact]
-        public void GerarWritesTheReportWithTheProductsByName()
+        public void GerarWritesTheReportWithTheProductsByNameInTheProgramsFolder()
         {
-            string pdf = Generate(3);
+            Generate(3);
 
             Assert.Equal(new[] { "Sucesso !" }, captions);
             Assert.Equal(pdf, form.Controls["lblPDFpath"].Text);
@@ -141,7 +136,7 @@ namespace ReceiverManual.Tests
             Press("btnGerarPDF", DialogResult.OK);
 
             Assert.Single(captions);
-            Assert.False(File.Exists("relatorio_conferencia.pdf"));
+            Assert.False(File.Exists(pdf));
         }
 
         [Fact]
