@@ -29,7 +29,6 @@ namespace ReceiverManual
                 nsMgr.AddNamespace("nfe", "http://www.portalfiscal.inf.br/nfe");
 
                 string NomeEmit = xmlDoc.SelectSingleNode("//nfe:emit/nfe:xNome", nsMgr).InnerText;
-                string FantEmit = xmlDoc.SelectSingleNode("//nfe:emit/nfe:xFant", nsMgr)?.InnerText;
 
                 string NumeroNFe = xmlDoc.SelectSingleNode("//nfe:ide/nfe:nNF", nsMgr).InnerText;
                 string Serie = xmlDoc.SelectSingleNode("//nfe:ide/nfe:serie", nsMgr).InnerText;
@@ -136,7 +135,6 @@ namespace ReceiverManual
                 lblPDFpath.Text = Path.GetFullPath(pdfPath);
 
                 // 3- Visualizar resultado
-                string path = AppDomain.CurrentDomain.BaseDirectory;
                 string mensagem = $"Arquivo PDF foi gerado, deseja visualizar ?";
                 DialogResult result = MessageBox.Show(mensagem, "Sucesso !", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
 
