@@ -67,8 +67,8 @@ namespace ReceiverManual
 
                 doc.Add(new Paragraph("Relatório de Conferência", fontTitle) { Alignment = Element.ALIGN_CENTER });
 
-                doc.Add(new Paragraph($"Emitente: {NomeEmit}{"         "}NF: {NumeroNFe}  |  Série: {Serie}" , fontHeader));
-                doc.Add(new Paragraph($"Operação: {Natureza}{"         "}Data: {dataAtual}", fontHeader));
+                doc.Add(new Paragraph($"Emitente: {NomeEmit}         NF: {NumeroNFe}  |  Série: {Serie}" , fontHeader));
+                doc.Add(new Paragraph($"Operação: {Natureza}         Data: {dataAtual}", fontHeader));
                 doc.Add(new Paragraph(" "));
 
                 // 2.2- Tabela no PDF com códigos e nomes
@@ -135,7 +135,7 @@ namespace ReceiverManual
                 lblPDFpath.Text = Path.GetFullPath(pdfPath);
 
                 // 3- Visualizar resultado
-                string mensagem = $"Arquivo PDF foi gerado, deseja visualizar ?";
+                string mensagem = "Arquivo PDF foi gerado, deseja visualizar ?";
                 DialogResult result = MessageBox.Show(mensagem, "Sucesso !", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
 
                 if (result == DialogResult.Yes)
