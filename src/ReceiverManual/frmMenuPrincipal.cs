@@ -71,7 +71,7 @@ namespace ReceiverManual
                 doc.Add(new Paragraph($"Operação: {Natureza}         Data: {dataAtual}", fontHeader));
                 doc.Add(new Paragraph(" "));
 
-                // 2.2- Tabela no PDF com códigos e nomes
+                // Tabela no PDF com códigos e nomes
                 PdfPTable table = new PdfPTable(4);
                 
                 float[] colWidths = new float[] { 1f, 3f, 1f, 2f }; // [Cod, Nome, Tipo UN, Quant.Conferida]
@@ -134,7 +134,7 @@ namespace ReceiverManual
                 doc.Close();
                 lblPDFpath.Text = Path.GetFullPath(pdfPath);
 
-                // 3- Visualizar resultado
+                // Visualizar resultado
                 string mensagem = "Arquivo PDF foi gerado, deseja visualizar ?";
                 DialogResult result = MessageBox.Show(mensagem, "Sucesso !", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
 
