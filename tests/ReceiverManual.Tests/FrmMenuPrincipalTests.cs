@@ -55,7 +55,7 @@ namespace ReceiverManual.Tests
         void Press(string button, DialogResult answer) =>
             Answering(dialog => dialog.DialogResult = answer, ((Button)form.Controls[button]).PerformClick);
 
-        string Generate(int products)
+        void Generate(int products)
         {
             var names = new[] { "Sabao Neutro", "Arroz Tipo 1", "Feijao Preto" };
             string dets = string.Concat(Enumerable.Range(0, products).Select(i =>
@@ -66,10 +66,9 @@ namespace ReceiverManual.Tests
                 + "<emit><xNome>Distribuidora Alfa Ltda</xNome></emit>" + dets + "</infNFe></NFe></nfeProc>");
             form.Controls["txbXMLPath"].Text = xml;
             Press("btnGerarPDF", DialogResult.No);
-            return pdf;
         }
 
-        static string[] Pages(string pdf)
+        string[] Pages()
         {
             var reader = new PdfReader(pdf);
             string[] pages = Enumerable.Range(1, reader.NumberOfPages)
@@ -118,7 +117,7 @@ namespace ReceiverManual.Tests
 
             Assert.Equal(new[] { "Sucesso !" }, captions);
             Assert.Equal(pdf, form.Controls["lblPDFpath"].Text);
-            string page = Pages(pdf).Single();
+            string page = Pages().Single();
             foreach (string text in new[] { "Distribuidora Alfa Ltda", "NF: 4521", "Série: 2", "Operação: Compra para comercializacao" })
                 Assert.Contains(text, page);
             string[] rows = { "(C2)", "(Arroz Tipo 1 0)", "(KG)", "(C3)", "(Feijao Preto 0)", "(KG)", "(C1)", "(Sabao Neutro 0)", "(CX)" };
@@ -142,7 +141,8 @@ namespace ReceiverManual.Tests
         [Fact]
         public void GerarNumbersEveryPage()
         {
-            string[] pages = Pages(Generate(90));
+            Generate(90);
+            string[] pages = Pages();
 
             Assert.True(pages.Length > 1);
             for (int n = 1; n <= pages.Length; n++)
